@@ -1,0 +1,14 @@
+namespace BusMapProject.BUS.BusinessLogic
+{
+    class login
+    {
+        public bool Login(string username, string pass)
+        {
+            return false;
+        }
+        public void Logout()
+        {
+
+        }
+    }
+}

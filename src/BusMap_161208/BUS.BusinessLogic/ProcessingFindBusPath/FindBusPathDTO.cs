@@ -1,0 +1,14 @@
+using BusMapProject.BUS.DataTransferObject;
+
+namespace BusMapProject.BUS.DataTransferObject
+{
+    public class FindBusPathDTO
+    {
+        
+        public FindBusPathDTO()
+        {
+
+        }
+
+    }
+}

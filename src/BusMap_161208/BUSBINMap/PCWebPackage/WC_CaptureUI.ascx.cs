@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace BusMapProject.BUS.GUI.PCWebPackage
+{
+    public partial class WC_CaptureUI : System.Web.UI.UserControl
+    {
+        protected System.Web.UI.HtmlControls.HtmlGenericControl img;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+          
+        }
+    }
+}
