@@ -9,9 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataTransferObject;
-using BusMapProject.BUS.BusinessLogic.AdminPackage;
 using System.Web.Services;
-using BusMapProject.BUS.DataAccess.AdminPackage;
 using Ajax;
 
 namespace BusMapProject.BUS.GUI
@@ -81,12 +79,12 @@ namespace BusMapProject.BUS.GUI
         [AjaxMethod]
         public Array loadBusRoute_CoorX()
         {
-            return BusRouteBL.arrPointList_CoorX.ToArray();
+            return FindBusPathBL.arrPointList_CoorX.ToArray();
         }
         [AjaxMethod]
         public Array loadBusRoute_CoorY()
         {
-            return BusRouteBL.arrPointList_CoorY.ToArray();
+            return FindBusPathBL.arrPointList_CoorY.ToArray();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using BusMapProject.BUS.DataAccess;
-using BusMapProject.BUS.DataAccess.AdminPackage;
 
 using BusMapProject.BUS.DataTransferObject;
 namespace BusMapProject.BUS.BusinessLogic

@@ -8,11 +8,9 @@ using System.Web.UI.HtmlControls;
 using BusMapProject.BUS.GUI.AdminPackage;
 using BusMapProject.BUS.DataTransferObject;
 using BusMapProject.BUS.BusinessLogic;
-using BusMapProject.BUS.BusinessLogic.AdminPackage;
 using System.Web.Services;
 using System.Collections.Generic;
 using Ajax;
-using BusMapProject.BUS.DataAccess.AdminPackage;
 
 namespace BusMapProject.BUS.GUI.AdminPackage
 {

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Ajax;
-using BusMapProject.BUS.BusinessLogic.AdminPackage;
 using System.Web.Services;
 using BusMapProject.BUS.DataTransferObject;
 using BusMapProject.BUS.BusinessLogic;

@@ -1,0 +1,10 @@
+namespace BusMapProject.BUS.DataAccess
+{
+    public class cConnectDB
+    {
+        public string GetConnect()
+        {
+            return config.ConnectionString;
+        }
+    }
+}
