@@ -18,6 +18,8 @@
     {
         foreach (string name in views.Keys)
             links.Controls.Add(new LiteralControl("<a href=\"DefaultA.aspx?viewtype=" + name + "\">" + name + "</a> | "));
+        // the stop tables of every view call clickedit(id), which loads the stop for viewtype=stopdetailed
+        Ajax.Utility.RegisterTypeForAjax(typeof(BusMapProject.BUS.GUI.AdminPackage.WC_BusStopViewListUI));
         string path;
         if (views.TryGetValue(Request.QueryString["viewtype"] ?? "stoplist", out path))
             view.Controls.Add(LoadControl(path));
@@ -25,7 +27,30 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head><meta charset="utf-8" /><title>BusMap - Quản trị</title></head>
+<head><meta charset="utf-8" /><title>BusMap - Quản trị</title>
+<script>
+    // the answer of an ajax method, or its error
+    function show(res) { return res.error ? "Lỗi: " + res.error : String(res.value); }
+    function clickedit(id) { WC_BusStopViewListUI.load(id); }
+    // the fields of a route (DA.InsertRoute), for the route create and edit views
+    var routeFieldNames = ["Số tuyến", "Tên tuyến", "Loại hình hoạt động", "Cự ly", "Số chuyến", "Hoạt động", "Thời gian chuyến",
+        "Loại xe", "Thời gian hoạt động", "Lượt đi", "Lượt về", "Giãn cách", "Ghi chú"];
+    function routeForm(id) {
+        var html = "";
+        for (var i = 0; i < routeFieldNames.length; i++)
+            html += routeFieldNames[i] + ' <input id="' + id + i + '"' + (i == 5 ? ' type="checkbox" checked' : '') + ' /><br />';
+        document.getElementById(id).innerHTML = html;
+    }
+    function routeValues(id) {
+        var values = [];
+        for (var i = 0; i < routeFieldNames.length; i++) {
+            var input = document.getElementById(id + i);
+            values.push(i == 5 ? input.checked : input.value);
+        }
+        return values;
+    }
+</script>
+</head>
 <body>
     <form id="form1" runat="server">
         <p><asp:PlaceHolder ID="links" runat="server" /><a href="BUS/GUI/AdminPackage/LoginUI.aspx">LoginUI</a></p>

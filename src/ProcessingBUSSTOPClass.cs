@@ -192,13 +192,14 @@ namespace BusMapProject.BUS.BusinessLogic
             foreach (BusStopDTO item in bslist)
             {
 
-                if (bs.BusStopCoorX == item.BusStopCoorX && bs.BusStopCoorY == item.BusStopCoorY)
+                if (!bs.BusStopID.Equals(item.BusStopID) && bs.BusStopCoorX == item.BusStopCoorX && bs.BusStopCoorY == item.BusStopCoorY)
                     return "Trạm " + bs.BusStopID + "trùng tọa độ với trạm " + item.BusStopID;
             }
             if (ProcessingCENTERClass.CheckInputValue(bs.BusStopName, 50))
                 return "Tên trạm dài quá 50 kí tự";
             DA da = new DA();
             da.UpdateBusStop(bs);
+            bslist = LoadBStopList();
             return"Chỉnh sửa trạm thành công";
         }
     }

@@ -66,6 +66,8 @@ namespace BusMapProject.BUS.DataTransferObject
 
         public int getroute(BUSLineDTO line, List<BUSLineDTO> linelist)
         {
+           if (linelist.Count == 1)
+               return line.nRoute[0];
            if(line.LineID==linelist[0].LineID)
             {
                 foreach (int item in line.nRoute)
@@ -142,7 +144,6 @@ namespace BusMapProject.BUS.DataTransferObject
                 }
                 returns += "tram " + item.sourceNode + " tram " + item.targetNode + " ";
                 _route = getroute(item, this.line);
-                routeid.Add(_route);
             }           
             this.change = countchange;
             return returns;

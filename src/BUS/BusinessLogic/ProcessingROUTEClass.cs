@@ -20,16 +20,19 @@ namespace Capstone
 
     class ProcessUPDATEClass
     {
+        public static int iResultID = 0;//RE_ID cua ket qua cuoi cung; dat lai 0 truoc moi lan cap nhat
+
         public void Core(String fnode, String node, List<BUSLineDTO> result, String lnode, List<BUSLineDTO> line, List<ResultDTO> res)
         {
             if (node.Equals(lnode))
             {
                 SetResult(result, fnode, res);
                 Console.WriteLine();
+                return;
             }
             foreach (BUSLineDTO l in line)
             {
-                if (l.sourceNode.Equals(node))
+                if (l.sourceNode.Equals(node) && !l.targetNode.Equals(fnode) && !result.Exists(r => r.targetNode.Equals(l.targetNode)))
                 {
                     result.Add(l);
                     Core(fnode, l.targetNode, result, lnode, line, res);
@@ -47,13 +50,22 @@ namespace Capstone
                 rd.addLine(l);
             }
             rd.nodes = reLine.Count + 1;
+            rd.getLength();
             res.Add(rd);
         }
 
         public void insertResultToDatabase(List<ResultDTO> res)
         {
-
-
+            if (res.Count == 0)
+                return;
+            DA da = new DA();
+            ResultDTO[] release = { releaseLeast(res), releaseLeastChange(res), releaseShortestpath(res) };
+            for (int i = 0; i < release.Length; i++)
+            {
+                iResultID++;
+                da.InsertResult(release[i], iResultID, i + 1);
+                da.InsertResultDetail(release[i], iResultID);
+            }
         }
 
         public ResultDTO releaseShortestpath(List<ResultDTO> res)
@@ -108,7 +120,7 @@ namespace Capstone
             List<BUSLineDTO> re = new List<BUSLineDTO>();
             List<ResultDTO> res = new List<ResultDTO>();
             List<int> i = new List<int>();
-            Core(node1, node1, re, node2, lineList, res);
+            Core(node1, node1, re, node2, lineList.FindAll(l => l.nRoute.Count > 0), res);
             insertResultToDatabase(res);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using System.Web.Security;
@@ -17,6 +18,7 @@ namespace BusMapProject.BUS.GUI
         {
             string strMessageLog = "";
             string strMessageLog2 = "";
+            Ajax.Utility.RegisterTypeForAjax(typeof(WC_UpdateMapUI));
 
             FindBusPathBL.LoadAllBusStopBL(ref strMessageLog);
             if (strMessageLog == "")
@@ -39,6 +41,27 @@ namespace BusMapProject.BUS.GUI
 
             }
             
+        }
+
+        [Ajax.AjaxMethod]
+        public void CreateWalkingRoute(string strDistance, string strTimeTravel)
+        {
+            // goi theo thu tu cac cap tram da liet ke, moi cap 1 lan (thoi gian tinh bang giay)
+            UpdateMapBL.CreateWalkingRouteBL(strDistance, strTimeTravel);
+        }
+
+        [Ajax.AjaxMethod]
+        public string UpdateResult()
+        {
+            // tinh ket qua duong di cho moi cap tram (co thu tu) khac nhau
+            Capstone.ProcessUPDATEClass update = new Capstone.ProcessUPDATEClass();
+            Capstone.ProcessUPDATEClass.iResultID = 0;
+            List<BusStopDTO> bslist = ProcessingBUSSTOPClass.LoadBStopList();
+            foreach (BusStopDTO bs1 in bslist)
+                foreach (BusStopDTO bs2 in bslist)
+                    if (!bs1.BusStopID.Equals(bs2.BusStopID))
+                        update.Navigate(bs1.BusStopID, bs2.BusStopID);
+            return "Cập nhật thành công";
         }
     }
 }

@@ -201,6 +201,41 @@ namespace BusMapProject.BUS.DataAccess
             InsertDetailRoute(br[0], true);
             InsertDetailRoute(br[1], false);
         }
+        public bool UpdateRoute(BusRouteDTO br)
+        {
+            command = new SqlCommand("SP_UPDATEROUTE", conn);
+            command.CommandType = CommandType.StoredProcedure;
+            command.Parameters.Add("@ROUTE_NUMBER", SqlDbType.Int).Value = br.nRoutenumber;
+            command.Parameters.Add("@BR_NAME", SqlDbType.NVarChar).Value = br.strName;
+            command.Parameters.Add("@OPERATION_TYPE", SqlDbType.NVarChar).Value = br.strOperationtype;
+            command.Parameters.Add("@LENGTH", SqlDbType.NVarChar).Value = br.strLength;
+            command.Parameters.Add("@QUANTITY", SqlDbType.NVarChar).Value = br.strQuantity;
+            command.Parameters.Add("@BR_STATUS", SqlDbType.Bit).Value = br.bStatus;
+            command.Parameters.Add("@TIMING", SqlDbType.NVarChar).Value = br.strTiming;
+            command.Parameters.Add("@VEHICLE_TYPE", SqlDbType.NVarChar).Value = br.strVehicle;
+            command.Parameters.Add("@OPERATION_TIME", SqlDbType.NVarChar).Value = br.strOperationtime;
+            command.Parameters.Add("@DEPARTURE_ROUTE", SqlDbType.NVarChar).Value = br.strTurn1;
+            command.Parameters.Add("@RETURN_ROUTE", SqlDbType.NVarChar).Value = br.strTurn2;
+            command.Parameters.Add("@DELAY_TIME", SqlDbType.NVarChar).Value = br.strDelaytime;
+            command.Parameters.Add("@NOTE", SqlDbType.NVarChar).Value = br.strNote;
+            conn.Open();
+            int n = command.ExecuteNonQuery();
+            conn.Close();
+            return n > 0;
+        }
+        public bool CheckAccount(string username, string pass)
+        {
+            command = new SqlCommand("SP_CHECKACCOUNT", conn);
+            command.CommandType = CommandType.StoredProcedure;
+            command.Parameters.Add("@USERNAME", SqlDbType.NVarChar).Value = username;
+            command.Parameters.Add("@PASSWORD", SqlDbType.NVarChar).Value = pass;
+            DataTable Ltable = new DataTable();
+            adapter = new SqlDataAdapter(command);
+            conn.Open();
+            adapter.Fill(Ltable);
+            conn.Close();
+            return Ltable.Rows.Count > 0;
+        }
         public BusRouteDTO LoadBusRouteById(int id, bool turn)
         {
             command = new SqlCommand("SP_VIEWBUSROUTEDETAILBYIDALL", conn);
@@ -365,6 +400,7 @@ namespace BusMapProject.BUS.DataAccess
             {
                 if (dem == templine.Count - 1)
                 {
+                    listnodeID.Add(line.sourceNode.ToString());
                     listnodeID.Add(line.targetNode.ToString());
                 }
                 else

@@ -37,5 +37,11 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             return ProcessingBUSSTOPClass.UpdateBusStop(EditBusStop);
 
         }
+        [AjaxMethod]
+        public string ChangeStatus(string id, int status)
+        {
+            // 1: mo, 0: khoa
+            return ProcessingBUSSTOPClass.changeStatus(id, status);
+        }
     }
 }

@@ -54,6 +54,26 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             return "donothing";
         }
 
+        [Ajax.AjaxMethod]
+        public String SaveRoute(int routeNumber, String name, String operationType, String length, String quantity, bool status,
+            String timing, String vehicle, String operationTime, String turn1, String turn2, String delayTime, String note,
+            String departureLines, String returnLines)
+        {
+            // luot di va luot ve: danh sach LineID (CheckLine tra ve) theo thu tu, cach nhau boi dau phay
+            BusMapProject.BUS.DataTransferObject.BusRouteDTO departure = new BusMapProject.BUS.DataTransferObject.BusRouteDTO(routeNumber, name)
+            {
+                nRoutenumber = routeNumber, strOperationtype = operationType, strLength = length, strQuantity = quantity, bStatus = status,
+                strTiming = timing, strVehicle = vehicle, strOperationtime = operationTime, strTurn1 = turn1, strTurn2 = turn2,
+                strDelaytime = delayTime, strNote = note
+            };
+            BusMapProject.BUS.DataTransferObject.BusRouteDTO back = new BusMapProject.BUS.DataTransferObject.BusRouteDTO(routeNumber);
+            foreach (String id in departureLines.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                departure.line.Add(new BusMapProject.BUS.DataTransferObject.BUSLineDTO(int.Parse(id), null, null, 0));
+            foreach (String id in returnLines.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                back.line.Add(new BusMapProject.BUS.DataTransferObject.BUSLineDTO(int.Parse(id), null, null, 0));
+            return new ProcessingROUTEClass().addRoute(new List<BusMapProject.BUS.DataTransferObject.BusRouteDTO> { departure, back });
+        }
+
         #region Lay du lieu trạm xe buýt
         [Ajax.AjaxMethod]
         public Array loadAllBusStopInfo()

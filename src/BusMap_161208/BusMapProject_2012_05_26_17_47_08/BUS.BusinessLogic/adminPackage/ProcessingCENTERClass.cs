@@ -10,6 +10,7 @@ namespace BusMapProject.BUS.BusinessLogic
         { 
             DA dalc = new DA();
             bool result = dalc.UpdateLine(input);
+            ProcessingROUTEClass.linelist = ProcessingROUTEClass.loadLineall();
             if(result==true)
                 return "Sucess";
             return "Fail";
@@ -18,6 +19,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             DA dalc = new DA();
             bool result = dalc.InsertLine(input);
+            ProcessingROUTEClass.linelist = ProcessingROUTEClass.loadLineall();
             if (result == true)
                 return "Add line sucess";
             return "Add line fail";

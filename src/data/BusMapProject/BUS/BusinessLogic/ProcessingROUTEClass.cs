@@ -75,7 +75,7 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public List<BusRouteDTO> Search(String strRoutename)
         {
-            return new List<BusRouteDTO>();
+            return LoadRouteList().FindAll(route => route.strName != null && route.strName.Contains(strRoutename));
         }
 
         public static List<BusRouteDTO> LoadRouteList()
@@ -88,14 +88,15 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public BusRouteDTO LoadRouteDetail(int ID)
         {
-            return new BusRouteDTO();
+            return new DA().LoadBusRouteById(ID, true);
         }
 
         public string addRoute(List<BusRouteDTO> route)
         {
             DA da = new DA();
             da.InsertRoute(route);
-            return "Lỗi";
+            busroutelist = LoadRouteList();
+            return "Thêm tuyến thành công";
         }
 
         public void changeStatus()
@@ -105,7 +106,10 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public bool editRoute(BusRouteDTO route)
         {
-            return false;
+            DA da = new DA();
+            bool result = da.UpdateRoute(route);
+            busroutelist = LoadRouteList();
+            return result;
         }
 
         public static List<BUSLineDTO> loadLineall()
