@@ -1,8 +1,9 @@
 // Stand-in for Microsoft SQL Server, which cannot be had here. It listens on 127.0.0.1 (port 1433, or
 // BUSMAP_TDS_PORT) and speaks just enough TDS 7.4 for Mono's System.Data.SqlClient: PRELOGIN (no encryption),
-// LOGIN7, and RPC calls of stored procedures with Int, Bit, TinyInt, Float and NVarChar parameters. Each call
-// is handed on to MariaDB as CALL name(?, ...) through MySqlConnector (connection string in BUSMAP_MARIADB);
-// result sets, row counts and errors go back to the client as TDS tokens.
+// LOGIN7, RPC calls of stored procedures with Int, Bit, TinyInt, Float and NVarChar parameters, and SQL
+// batches. Each call is handed on to MariaDB as CALL name(?, ...), each batch as its text, through
+// MySqlConnector (connection string in BUSMAP_MARIADB); result sets, row counts and errors go back to the
+// client as TDS tokens.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -45,6 +46,7 @@ class TdsSession
                 if (type == 0x12) Send(PreLogin());
                 else if (type == 0x10) Send(Login());
                 else if (type == 0x03) Send(Rpc(message));
+                else if (type == 0x01) Send(Batch(message));
                 else Send(Error("TDS message type " + type + " is not supported by the stand-in", true));
             }
         }
@@ -182,6 +184,17 @@ class TdsSession
             string.Join(", ", values.Select((v, i) => "@p" + i)) + ")", db);
         for (int i = 0; i < values.Count; i++)
             cmd.Parameters.AddWithValue("@p" + i, values[i]);
+        return Execute(cmd, true);
+    }
+
+    byte[] Batch(byte[] message)
+    {
+        int headers = BitConverter.ToInt32(message, 0);     // ALL_HEADERS
+        return Execute(new MySqlCommand(Encoding.Unicode.GetString(message, headers, message.Length - headers), db), false);
+    }
+
+    byte[] Execute(MySqlCommand cmd, bool procedure)
+    {
         BinaryWriter w = new BinaryWriter(new MemoryStream());
         try
         {
@@ -192,13 +205,18 @@ class TdsSession
                     if (reader.FieldCount > 0)
                         WriteResultSet(w, reader);
                 } while (reader.NextResult());
-                if (reader.RecordsAffected >= 0)
-                    Done(w, 0xFF, 0x0011, 0xC3, reader.RecordsAffected);   // DONEINPROC: MORE | COUNT, INSERT
+                if (reader.RecordsAffected >= 0)                    // DONEINPROC or DONE: MORE | COUNT, INSERT
+                    Done(w, procedure ? (byte)0xFF : (byte)0xFD, 0x0011, 0xC3, reader.RecordsAffected);
             }
         }
         catch (MySqlException ex)
         {
-            return Error(ex.Message, false);
+            return Error(ex.Message, !procedure);
+        }
+        if (!procedure)
+        {
+            Done(w, 0xFD, 0, 0, 0);
+            return ((MemoryStream)w.BaseStream).ToArray();
         }
         w.Write((byte)0x79);                                // RETURNSTATUS
         w.Write(0);
