@@ -34,7 +34,7 @@
     <p><%= FindBusPathBL.strThongTinDuongDi %></p>
     <%= BusStopList() %>
 <%     FindBusPathBL.ViewBusPathByBusStopBL(ref strMessageLog, strType, strBegin, strEnd); %>
-    <p>Đường đi:<% for (int i = 0; i < FindBusPathBL.iPointList_Index; i++) { %> (<%= FindBusPathBL.arrPointList_CoorX[i] %>, <%= FindBusPathBL.arrPointList_CoorY[i] %>)<% } %></p>
+    <p>Đường đi:<% if (strMessageLog == "") for (int i = 0; i < FindBusPathBL.iPointList_Index; i++) { %> (<%= FindBusPathBL.arrPointList_CoorX[i] %>, <%= FindBusPathBL.arrPointList_CoorY[i] %>)<% } %></p>
 <% } %>
 
 <h3>Tìm trạm</h3>

@@ -65,6 +65,10 @@ namespace BusMap.Tests
             // the four stops and the point of each of the three connections
             Assert.Equal(7, FindBusPathBL.iPointList_Index);
             Assert.Equal("1", FindBusPathBL.arrPointList_CoorX[1]);
+            // Default.aspx prints the points only while strMessageLog stays empty
+            Assert.Equal("", strMessageLog);
+            FindBusPathBL.ViewBusPathByBusStopBL(ref strMessageLog, "1", "PA", "PE");
+            Assert.NotEqual("", strMessageLog);
         }
 
         [Fact]
