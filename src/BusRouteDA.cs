@@ -48,8 +48,14 @@ namespace BusMapProject.BUS.DataAccess
             cmd.Connection = conn;
             cmd.CommandType = CommandType.StoredProcedure;
             conn.Open();
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
     }
 }

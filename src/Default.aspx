@@ -3,6 +3,13 @@
 <script runat="server">
     protected string strMessageLog = "";
 
+    // FindBusPathBL keeps each call's answer in static fields: one request at a time calls it and reads them
+    protected override void Render(HtmlTextWriter writer)
+    {
+        lock (FindBusPathBL.objLock)
+            base.Render(writer);
+    }
+
     // the stops that FindBusPathBL's last call left, with the routes through each
     protected string BusStopList()
     {

@@ -107,9 +107,16 @@ namespace BusMapProject.BUS.BusinessLogic
                     strTable += " </tr>" + "\n";
             }
             strTable += "</table>" + "\n";
-            using (StreamWriter sw = new StreamWriter(@"D:\importants.txt"))
+            try
             {
-                sw.Write(strTable);
+                using (StreamWriter sw = new StreamWriter(@"D:\importants.txt"))
+                {
+                    sw.Write(strTable);
+                }
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                //khong ghi duoc file debug: bo qua, van tra ve ket qua tim kiem
             }
             return strTable;
         }
@@ -152,10 +159,9 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             foreach (BusStopDTO item in bslist) 
             {
-                if (bs.BusStopID.Equals(item.BusStopID)) 
+                if (bs.BusStopID.Equals(item.BusStopID) || bs.BusStopCoorX==item.BusStopCoorX && bs.BusStopCoorY==item.BusStopCoorY) 
                 {
-                    if (bs.BusStopCoorX==item.BusStopCoorX && bs.BusStopCoorY==item.BusStopCoorY)
-                        return "Trạm "+bs.BusStopID+" đã tồn tại hoặc trùng tọa độ";
+                    return "Trạm "+bs.BusStopID+" đã tồn tại hoặc trùng tọa độ";
                 }                
             }            
             if (ProcessingCENTERClass.CheckInputValue(bs.BusStopID, 10))            

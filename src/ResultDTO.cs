@@ -184,7 +184,7 @@ namespace BusMapProject.BUS.DataTransferObject
                             countnotsame++;
                         }
                     }
-                    if (countnotsame == 0) checkroute.RemoveAt(j);
+                    if (countnotsame == 0) { checkroute.RemoveAt(j); j--; }
                 
                 }
                 if (checkroute.Count == 0) { count++; checkroute.Add(line[i + 1].nRoute[0]); returns += " r " + line[i + 1].nRoute[0]; }

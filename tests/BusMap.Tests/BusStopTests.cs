@@ -3,7 +3,9 @@ using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataAccess;
 using BusMapProject.BUS.DataTransferObject;
 using BusMapProject.BUS.GUI.AdminPackage;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 namespace BusMap.Tests
@@ -29,7 +31,22 @@ namespace BusMap.Tests
             departure.line.Add(new BUSLineDTO(Site.AddConnection("RB", "RC", 1), "RB", "RC", 1));
             new DA().InsertRoute(new List<BusRouteDTO> { departure, new BusRouteDTO(21) });
 
-            string table = new WC_BusStopViewListUI().LoadBusStopByBRID(21);
+            // the debug files cannot be written (a folder stands in their place): the stops still come back
+            File.Delete(@"D:\soos.txt");
+            File.Delete(@"D:\soo.txt");
+            Directory.CreateDirectory(@"D:\soos.txt");
+            Directory.CreateDirectory(@"D:\soo.txt");
+            string table;
+            try
+            {
+                table = new WC_BusStopViewListUI().LoadBusStopByBRID(21);
+                Assert.Equal(3, new DA().LoadBusStopOnBR(21).Count);
+            }
+            finally
+            {
+                Directory.Delete(@"D:\soos.txt");
+                Directory.Delete(@"D:\soo.txt");
+            }
             int a = table.IndexOf(">RA<"), b = table.IndexOf(">RB<"), c = table.IndexOf(">RC<");
             Assert.True(a > 0 && a < b && b < c, table);
         }
@@ -43,6 +60,19 @@ namespace BusMap.Tests
             Assert.Equal("DT1", list.LoadBusStopDetailType(1));
             Assert.Equal("Nhà hát", list.LoadBusStopDetailType(2));
             Assert.Equal("1", list.LoadBusStopDetailType(5));
+
+            // a stop that is not there fails, and gives its connection back: with one in the pool the next load runs
+            string setting = config.ConnectionString;
+            config.ConnectionString = setting + ";Max Pool Size=1;Connect Timeout=2";
+            try
+            {
+                Assert.Throws<IndexOutOfRangeException>(() => list.load("KHONGCO"));
+                list.load("DT1");
+            }
+            finally
+            {
+                config.ConnectionString = setting;
+            }
         }
 
         [Fact]
@@ -50,7 +80,17 @@ namespace BusMap.Tests
         {
             Site.AddStop("SR1", "Công viên Tao Đàn");
             Site.AddStop("SR2", "Bưu điện");
-            string table = ProcessingBUSSTOPClass.SearchByName("Tao Đàn");
+            File.Delete(@"D:\importants.txt");
+            Directory.CreateDirectory(@"D:\importants.txt");
+            string table;
+            try
+            {
+                table = ProcessingBUSSTOPClass.SearchByName("Tao Đàn");
+            }
+            finally
+            {
+                Directory.Delete(@"D:\importants.txt");
+            }
             Assert.Contains(">SR1<", table);
             Assert.DoesNotContain(">SR2<", table);
         }
@@ -61,6 +101,8 @@ namespace BusMap.Tests
             WC_BusStopCreateUI create = new WC_BusStopCreateUI();
             Assert.Equal("Thêm trạm thành công", create.AddNewBusStop("CR1", "Trạm mới", "25.5,106.5"));
             Assert.Equal(25.5f, ProcessingBUSSTOPClass.bslist.Find(bs => bs.BusStopID == "CR1").BusStopCoorX);
+            Assert.Equal("Trạm CR1 đã tồn tại hoặc trùng tọa độ", create.AddNewBusStop("CR1", "Trạm khác", "25.8,106.5"));
+            Assert.Equal("Trạm CR3 đã tồn tại hoặc trùng tọa độ", create.AddNewBusStop("CR3", "Trạm khác", "25.5,106.5"));
             Assert.Equal("Mã trạm dài quá 10 kí tự", create.AddNewBusStop("CR123456789", "Trạm", "25.6,106.5"));
             Assert.Equal("Tên trạm dài quá 50 kí tự", create.AddNewBusStop("CR2", new string('a', 51), "25.7,106.5"));
         }
@@ -95,6 +137,8 @@ namespace BusMap.Tests
             Assert.Equal("Thay đổi tình trạng thành công", detail.ChangeStatus("LK1", 1));
             FindBusPathBL.LoadAllBusStopBL(ref strMessageLog);
             Assert.Contains("LK1", FindBusPathBL.arrAllBusStopID.ToArray());
+            new DA().UpdateBusStopStatus(new DA().LoadBustopByID("LK1"), 0);
+            Assert.Equal(0, new DA().LoadBustopByID("LK1").BusStopStatus);
         }
 
         [Fact]

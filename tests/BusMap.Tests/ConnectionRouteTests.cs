@@ -1,5 +1,8 @@
+using System.Globalization;
+using System.Threading;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataAccess;
+using BusMapProject.BUS.DataTransferObject;
 using BusMapProject.BUS.GUI;
 using BusMapProject.BUS.GUI.AdminPackage;
 using Xunit;
@@ -21,6 +24,22 @@ namespace BusMap.Tests
             Assert.Equal("Add line fail", create.AddNewConnection("CN1", "CN2", "2", ":10.1,106.1"));
             Assert.Equal("Fail", create.AddNewConnection("CN1", "CN1", "1", ":10.1,106.1"));
             Assert.Equal("Fail", create.AddNewConnection("CN1", "CN2", "dài", ":10.1,106.1"));
+
+            // a server whose culture writes 10,1 stores the same points
+            BUSLineDTO back = new BUSLineDTO("CN2", "CN1", 1.5, new cPoint());
+            back.point.addPoint(10.1f, 106.1f);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("vi-VN");
+            try
+            {
+                Assert.Equal("Add line sucess", ProcessingCENTERClass.addLine(back));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            id = ProcessingROUTEClass.linelist.Find(line => line.sourceNode == "CN2" && line.targetNode == "CN1").LineID;
+            Assert.Equal(":10.1,106.1", new DA().LoadPointString(id));
         }
 
         [Fact]
@@ -63,7 +82,9 @@ namespace BusMap.Tests
             Site.AddRoute(42, "Chợ Lớn", "", "");
             ProcessingROUTEClass routes = new ProcessingROUTEClass();
 
-            Assert.Contains("Bến xe Miền Đông", ProcessingROUTEClass.LoadTable());
+            Site.AddRoute(43, "Bến xe & Chợ Lớn", "", "");
+            Assert.Contains("Bến xe Miền Đ&#244;ng", ProcessingROUTEClass.LoadTable());
+            Assert.Contains("Bến xe &amp; Chợ Lớn", ProcessingROUTEClass.LoadTable());
             Assert.Equal(new[] { 41 }, routes.Search("Miền Đông").ConvertAll(route => route.nRouteID));
             Assert.Equal("Chợ Lớn", routes.LoadRouteDetail(42).strName);
         }

@@ -64,6 +64,13 @@ namespace BusMap.Tests
             path.getnumber();
             Assert.Equal(new[] { 1, 1, 2 }, path.routeid);
             Assert.Equal(1, path.change);
+
+            // routes 1 and 2 both end at the third connection: one change, to route 3
+            ResultDTO change = new ResultDTO();
+            change.addLine(Line(1, "A", "B", 1, 1, 2));
+            change.addLine(Line(2, "B", "C", 1, 1, 2));
+            change.addLine(Line(3, "C", "D", 1, 3));
+            Assert.StartsWith("1 times", change.getNumberofchangesbroute());
         }
     }
 }

@@ -62,9 +62,9 @@ namespace Capstone
             ResultDTO[] release = { releaseLeast(res), releaseLeastChange(res), releaseShortestpath(res) };
             for (int i = 0; i < release.Length; i++)
             {
-                iResultID++;
-                da.InsertResult(release[i], iResultID, i + 1);
-                da.InsertResultDetail(release[i], iResultID);
+                int id = System.Threading.Interlocked.Increment(ref iResultID);
+                da.InsertResult(release[i], id, i + 1);
+                da.InsertResultDetail(release[i], id);
             }
         }
 

@@ -4,7 +4,7 @@
 <p>Các cặp trạm gần nhau chưa có đoạn nối: nhập khoảng cách và thời gian đi bộ (giây).</p>
 <table border="1">
 <tr><td>Trạm đầu</td><td>Tọa độ</td><td>Trạm cuối</td><td>Tọa độ</td><td>Khoảng cách</td><td>Thời gian (giây)</td></tr>
-<% for (int i = 0; i < UpdateMapBL.arrVirtualRoute_BSBegin.Count; i++) { %>
+<% lock (UpdateMapBL.objLock) for (int i = 0; i < UpdateMapBL.arrVirtualRoute_BSBegin.Count; i++) { %>
 <tr><td><%= HttpUtility.HtmlEncode(UpdateMapBL.arrVirtualRoute_BSBegin[i]) %></td>
     <td><%= UpdateMapBL.arrVirtualRoute_BSBegin_CoorX[i] %>,<%= UpdateMapBL.arrVirtualRoute_BSBegin_CoorY[i] %></td>
     <td><%= HttpUtility.HtmlEncode(UpdateMapBL.arrVirtualRoute_BSEnd[i]) %></td>

@@ -79,12 +79,14 @@ namespace BusMapProject.BUS.GUI
         [AjaxMethod]
         public Array loadBusRoute_CoorX()
         {
-            return FindBusPathBL.arrPointList_CoorX.ToArray();
+            lock (FindBusPathBL.objLock)
+                return FindBusPathBL.arrPointList_CoorX.ToArray();
         }
         [AjaxMethod]
         public Array loadBusRoute_CoorY()
         {
-            return FindBusPathBL.arrPointList_CoorY.ToArray();
+            lock (FindBusPathBL.objLock)
+                return FindBusPathBL.arrPointList_CoorY.ToArray();
         }
     }
 }

@@ -28,6 +28,7 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static string strThongTinDuongDi = "";
         public static string strPrefixName = "trạm xe tại ";
+        public static readonly object objLock = new object();//giu tu luc goi phuong thuc den khi doc xong cac bien static tren
         #endregion
         /// <summary>
         /// Phương thức lấy thông tin đường đi theo bus stop
@@ -39,6 +40,9 @@ namespace BusMapProject.BUS.BusinessLogic
             string strResultID = "";
             DataTable dtbResult;
             DataRow drPoint;
+            arrPointList_CoorX.Clear();
+            arrPointList_CoorY.Clear();
+            iPointList_Index = 0;
 
 
             if (strResultType == "2")
@@ -133,6 +137,10 @@ namespace BusMapProject.BUS.BusinessLogic
                         arrAllBusStopRouteList.Add(strBSRouteList);
                         strBSRouteList = "";
                     }
+                    else
+                    {
+                        arrAllBusStopRouteList.Add("");//giu danh sach tuyen ngang hang voi cac danh sach tram
+                    }
                     
 
                 }
@@ -191,6 +199,10 @@ namespace BusMapProject.BUS.BusinessLogic
 
                             arrBusStopByRouteList.Add(strBSRouteList);
                             strBSRouteList = "";
+                        }
+                        else
+                        {
+                            arrBusStopByRouteList.Add("");//giu danh sach tuyen ngang hang voi cac danh sach tram
                         }
 
                         arrBusStopByRouteCoorX.Add(drDetailRoute[3].ToString());
@@ -336,6 +348,10 @@ namespace BusMapProject.BUS.BusinessLogic
                             arrBusStopByRouteList.Add(strBSRouteList);
                             strBSRouteList = "";
                         }
+                        else
+                        {
+                            arrBusStopByRouteList.Add("");//giu danh sach tuyen ngang hang voi cac danh sach tram
+                        }
 
                         arrBusStopByRouteCoorX.Add(drDetailRoute[3].ToString());
                         arrBusStopByRouteCoorY.Add(drDetailRoute[4].ToString());
@@ -478,6 +494,10 @@ namespace BusMapProject.BUS.BusinessLogic
                             arrBusStopByRouteList.Add(strBSRouteList);
                             strBSRouteList = "";
                         }
+                        else
+                        {
+                            arrBusStopByRouteList.Add("");//giu danh sach tuyen ngang hang voi cac danh sach tram
+                        }
 
                         arrBusStopByRouteCoorX.Add(drDetailRoute[3].ToString());
                         arrBusStopByRouteCoorY.Add(drDetailRoute[4].ToString());
@@ -608,6 +628,10 @@ namespace BusMapProject.BUS.BusinessLogic
 
                     arrBusStopByRouteList.Add(strBSRouteList);
                     strBSRouteList = "";
+                }
+                else
+                {
+                    arrBusStopByRouteList.Add("");//giu danh sach tuyen ngang hang voi cac danh sach tram
                 }
 
                 arrBusStopByRouteName.Add("<b>" + drDetailRoute[0].ToString()

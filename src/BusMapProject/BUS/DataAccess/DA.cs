@@ -23,18 +23,33 @@ namespace BusMapProject.BUS.DataAccess
             DataTable Ltable = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            List<BusStopDTO> Lbs = new List<BusStopDTO>();
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
-                Lbs.Add(Bs);
+                adapter.Fill(Ltable);
+                List<BusStopDTO> Lbs = new List<BusStopDTO>();
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
+                    Lbs.Add(Bs);
+                }
+                try
+                {
+                    using (StreamWriter soo = new StreamWriter(@"D:\soo.txt"))
+                    {
+                        soo.Write("yes");
+                        soo.Close();
+                    }
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    //khong ghi duoc file debug: bo qua, van tra ve du lieu
+                }
+                return Lbs;
             }
-            StreamWriter soo = new StreamWriter(@"D:\soo.txt");
-            soo.Write("yes");
-            soo.Close();
-            conn.Close();
-            return Lbs;
+            finally
+            {
+                conn.Close();
+            }
         }
         public BusStopDTO LoadBustopByID(string id)
         {
@@ -44,10 +59,16 @@ namespace BusMapProject.BUS.DataAccess
             DataTable Ltable = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            BusStopDTO Bs = new BusStopDTO(Ltable.Rows[0][0].ToString(), Ltable.Rows[0][1].ToString(), float.Parse(Ltable.Rows[0][2].ToString()), float.Parse(Ltable.Rows[0][3].ToString()), int.Parse(Ltable.Rows[0][4].ToString()));
-            conn.Close();
-            return Bs;
+            try
+            {
+                adapter.Fill(Ltable);
+                BusStopDTO Bs = new BusStopDTO(Ltable.Rows[0][0].ToString(), Ltable.Rows[0][1].ToString(), float.Parse(Ltable.Rows[0][2].ToString()), float.Parse(Ltable.Rows[0][3].ToString()), int.Parse(Ltable.Rows[0][4].ToString()));
+                return Bs;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public List<BusStopDTO> LoadSearchBustopAsName(string strName)
         {
@@ -57,15 +78,21 @@ namespace BusMapProject.BUS.DataAccess
             DataTable Ltable = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            List<BusStopDTO> Lbs = new List<BusStopDTO>();
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
-                Lbs.Add(Bs);
+                adapter.Fill(Ltable);
+                List<BusStopDTO> Lbs = new List<BusStopDTO>();
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
+                    Lbs.Add(Bs);
+                }
+                return Lbs;
             }
-            conn.Close();
-            return Lbs;
+            finally
+            {
+                conn.Close();
+            }
         }
         public List<BusStopDTO> LoadAllBusStop()
         {
@@ -74,14 +101,20 @@ namespace BusMapProject.BUS.DataAccess
             command = new SqlCommand("SP_VIEWLISTBUSSTOPALL", conn);
             command.CommandType = CommandType.StoredProcedure;
             adapter = new SqlDataAdapter(command); conn.Open();
-            adapter.Fill(Ltable);
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
-                LBs.Add(Bs);
+                adapter.Fill(Ltable);
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BusStopDTO Bs = new BusStopDTO(Ltable.Rows[i][0].ToString(), Ltable.Rows[i][1].ToString(), float.Parse(Ltable.Rows[i][2].ToString()), float.Parse(Ltable.Rows[i][3].ToString()), int.Parse(Ltable.Rows[i][4].ToString()));
+                    LBs.Add(Bs);
+                }
+                return LBs;
             }
-            conn.Close();
-            return LBs;
+            finally
+            {
+                conn.Close();
+            }
         }
         public void UpdateBusStop(BusStopDTO bs)
         {
@@ -93,18 +126,30 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@COORDINATE_Y", SqlDbType.Float).Value = bs.BusStopCoorY;
             command.Parameters.Add("@BS_STATUS", SqlDbType.TinyInt).Value = bs.BusStopStatus;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public void UpdateBusStopStatus(BusStopDTO bs, int status)
         {
             command = new SqlCommand("SP_UPDATEBUSSTOPSTATUS", conn);
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.Add("@BS_ID", SqlDbType.NVarChar).Value = bs.BusStopID;
-            command.Parameters.Add("@BS_STATUS", SqlDbType.Int).Value = bs.BusStopStatus;
+            command.Parameters.Add("@BS_STATUS", SqlDbType.Int).Value = status;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public void InsertBusStop(BusStopDTO bs)
         {
@@ -115,8 +160,14 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@COORDINATE_X", SqlDbType.Float).Value = bs.BusStopCoorX;
             command.Parameters.Add("@COORDINATE_Y", SqlDbType.Float).Value = bs.BusStopCoorY;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public void InsertResultDetail(ResultDTO result, int id)
         {
@@ -133,8 +184,14 @@ namespace BusMapProject.BUS.DataAccess
                 command.Parameters.Add("@BR_ID", SqlDbType.Int).Value = result.routeid[i];
                 command.Parameters.Add("@RE_ORDER", SqlDbType.Int).Value = i + 1;
                 conn.Open();
-                command.ExecuteNonQuery();
-                conn.Close();
+                try
+                {
+                    command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    conn.Close();
+                }
             }
         }
         public void InsertResult(ResultDTO result, int id, int indicate)
@@ -149,8 +206,14 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@TOTAL_ROUTE", SqlDbType.Int).Value = result.change;
             command.Parameters.Add("@TYPE_RESULT", SqlDbType.Int).Value = indicate;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public string LoadResultContent()
         {
@@ -173,8 +236,14 @@ namespace BusMapProject.BUS.DataAccess
                 command.Parameters.Add("@BS_ORDER", SqlDbType.Int).Value = n;
                 command.Parameters.Add("@TURN", SqlDbType.Bit).Value = turn;
                 conn.Open();
-                command.ExecuteNonQuery();
-                conn.Close();
+                try
+                {
+                    command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    conn.Close();
+                }
                 n++;
             }
         }
@@ -196,8 +265,14 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@DELAY_TIME", SqlDbType.NVarChar).Value = br[0].strDelaytime;
             command.Parameters.Add("@NOTE", SqlDbType.NVarChar).Value = br[0].strNote;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             InsertDetailRoute(br[0], true);
             InsertDetailRoute(br[1], false);
         }
@@ -219,9 +294,15 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@DELAY_TIME", SqlDbType.NVarChar).Value = br.strDelaytime;
             command.Parameters.Add("@NOTE", SqlDbType.NVarChar).Value = br.strNote;
             conn.Open();
-            int n = command.ExecuteNonQuery();
-            conn.Close();
-            return n > 0;
+            try
+            {
+                int n = command.ExecuteNonQuery();
+                return n > 0;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public bool CheckAccount(string username, string pass)
         {
@@ -232,9 +313,15 @@ namespace BusMapProject.BUS.DataAccess
             DataTable Ltable = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            conn.Close();
-            return Ltable.Rows.Count > 0;
+            try
+            {
+                adapter.Fill(Ltable);
+                return Ltable.Rows.Count > 0;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public BusRouteDTO LoadBusRouteById(int id, bool turn)
         {
@@ -244,8 +331,14 @@ namespace BusMapProject.BUS.DataAccess
             DataTable Ltable = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            conn.Close();
+            try
+            {
+                adapter.Fill(Ltable);
+            }
+            finally
+            {
+                conn.Close();
+            }
             BusRouteDTO br = new BusRouteDTO();
             br.nRouteID = int.Parse(Ltable.Rows[0][0].ToString());
             br.strName = Ltable.Rows[0][1].ToString();
@@ -259,14 +352,20 @@ namespace BusMapProject.BUS.DataAccess
             command.CommandType = CommandType.StoredProcedure;
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BusRouteDTO Br = new BusRouteDTO(int.Parse(Ltable.Rows[i][0].ToString()), Ltable.Rows[i][3].ToString());
-                LBr.Add(Br);
+                adapter.Fill(Ltable);
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BusRouteDTO Br = new BusRouteDTO(int.Parse(Ltable.Rows[i][0].ToString()), Ltable.Rows[i][3].ToString());
+                    LBr.Add(Br);
+                }
+                return LBr;
             }
-            conn.Close();
-            return LBr;
+            finally
+            {
+                conn.Close();
+            }
         }
         public void LoadBusRouteAll(List<BusRouteDTO> Listroute, List<BUSLineDTO> Listline)
         {
@@ -275,28 +374,40 @@ namespace BusMapProject.BUS.DataAccess
             command.CommandType = CommandType.StoredProcedure;
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BusRouteDTO br = new BusRouteDTO(int.Parse(Ltable.Rows[i][0].ToString()));
-                Listroute.Add(br);
+                adapter.Fill(Ltable);
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BusRouteDTO br = new BusRouteDTO(int.Parse(Ltable.Rows[i][0].ToString()));
+                    Listroute.Add(br);
+                }
             }
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
             DataTable table1 = new DataTable();
             command = new SqlCommand("SP_VIEWLISTBUSROUTEdetailALL", conn);
             command.CommandType = CommandType.StoredProcedure;
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(table1);
-            for (int i = 0; i < table1.Rows.Count; i++)
+            try
             {
-                foreach (BusRouteDTO route in Listroute)
+                adapter.Fill(table1);
+                for (int i = 0; i < table1.Rows.Count; i++)
                 {
-                    if (route.nRouteID == int.Parse(table1.Rows[i][0].ToString()))
-                    { route.addLine(int.Parse(table1.Rows[i][1].ToString()), int.Parse(table1.Rows[i][0].ToString()), Listline); }
+                    foreach (BusRouteDTO route in Listroute)
+                    {
+                        if (route.nRouteID == int.Parse(table1.Rows[i][0].ToString()))
+                        { route.addLine(int.Parse(table1.Rows[i][1].ToString()), int.Parse(table1.Rows[i][0].ToString()), Listline); }
+                    }
                 }
             }
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
         }
         public void LoadLineAll(List<BUSLineDTO> Listline)
         {
@@ -305,22 +416,34 @@ namespace BusMapProject.BUS.DataAccess
             command.CommandType = CommandType.StoredProcedure;
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(Ltable);
-            for (int i = 0; i < Ltable.Rows.Count; i++)
+            try
             {
-                BUSLineDTO l = new BUSLineDTO(int.Parse(Ltable.Rows[i][0].ToString()), Ltable.Rows[i][1].ToString(), Ltable.Rows[i][2].ToString(), double.Parse(Ltable.Rows[i][3].ToString()));
-                Listline.Add(l);
+                adapter.Fill(Ltable);
+                for (int i = 0; i < Ltable.Rows.Count; i++)
+                {
+                    BUSLineDTO l = new BUSLineDTO(int.Parse(Ltable.Rows[i][0].ToString()), Ltable.Rows[i][1].ToString(), Ltable.Rows[i][2].ToString(), double.Parse(Ltable.Rows[i][3].ToString()));
+                    Listline.Add(l);
+                }
             }
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
         }
         public void LoadNodeAll(List<BusStopDTO> Listnode)
         {
             DataTable Ltable = new DataTable();
             command = new SqlCommand("SP_VIEWLISTBUSSTOP", conn);
             command.CommandType = CommandType.StoredProcedure; conn.Open();
-            adapter = new SqlDataAdapter(command);
-            adapter.Fill(Ltable);
-            conn.Close();
+            try
+            {
+                adapter = new SqlDataAdapter(command);
+                adapter.Fill(Ltable);
+            }
+            finally
+            {
+                conn.Close();
+            }
             for (int i = 0; i < Ltable.Rows.Count; i++)
             {
                 BusStopDTO n = new BusStopDTO(Ltable.Rows[i][0].ToString());
@@ -346,8 +469,14 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@BS_END", SqlDbType.NVarChar).Value = input.targetNode;
             command.Parameters.Add("@DISTANCE", SqlDbType.Float).Value = input.nLength;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             Listline.Clear();
             da.LoadLineAll(Listline);
             BUSLineDTO linenew = new BUSLineDTO();
@@ -362,13 +491,19 @@ namespace BusMapProject.BUS.DataAccess
                         command = new SqlCommand("SP_INSERTPOINT", conn);
                         command.CommandType = CommandType.StoredProcedure;
                         command.Parameters.Add("@LINE_ID", SqlDbType.NVarChar).Value = l.LineID;
-                        command.Parameters.Add("@POINT_COORDINATE_X", SqlDbType.NVarChar).Value = input.point.x[i];
+                        command.Parameters.Add("@POINT_COORDINATE_X", SqlDbType.Float).Value = input.point.x[i];
                         command.Parameters.Add("@POINT_COORDINATE_Y", SqlDbType.Float).Value = input.point.y[i];
                         command.Parameters.Add("@ORDER_POINT", SqlDbType.Float).Value = (i + 1);
                         i++;
                         conn.Open();
-                        command.ExecuteNonQuery();
-                        conn.Close();
+                        try
+                        {
+                            command.ExecuteNonQuery();
+                        }
+                        finally
+                        {
+                            conn.Close();
+                        }
                     }
                     break;
 
@@ -418,12 +553,21 @@ namespace BusMapProject.BUS.DataAccess
                         Listnodeinroute.Add(node);
                 }
             }
-            StreamWriter soos = new StreamWriter(@"D:\soos.txt");
-            foreach (BusStopDTO node in Listnodeinroute)
+            try
             {
-                soos.Write(node.BusStopName);
+                using (StreamWriter soos = new StreamWriter(@"D:\soos.txt"))
+                {
+                    foreach (BusStopDTO node in Listnodeinroute)
+                    {
+                        soos.Write(node.BusStopName);
+                    }
+                    soos.Close();
+                }
             }
-            soos.Close();
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                //khong ghi duoc file debug: bo qua, van tra ve du lieu
+            }
             return Listnodeinroute;
         }
 
@@ -434,9 +578,15 @@ namespace BusMapProject.BUS.DataAccess
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.Add("@LINE_ID", SqlDbType.Int).Value = id;
             conn.Open();
-            adapter = new SqlDataAdapter(command);
-            adapter.Fill(Ltable);
-            conn.Close();
+            try
+            {
+                adapter = new SqlDataAdapter(command);
+                adapter.Fill(Ltable);
+            }
+            finally
+            {
+                conn.Close();
+            }
             string result = "";
             List<cSinglePoint> point = new List<cSinglePoint>();
             cPoint temp = new cPoint();
@@ -464,9 +614,15 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@BS_ID", SqlDbType.NVarChar).Value = id;
             command.CommandType = CommandType.StoredProcedure;
             conn.Open();
-            adapter = new SqlDataAdapter(command);
-            adapter.Fill(Ltable);
-            conn.Close();
+            try
+            {
+                adapter = new SqlDataAdapter(command);
+                adapter.Fill(Ltable);
+            }
+            finally
+            {
+                conn.Close();
+            }
             BusStopDTO t = new BusStopDTO(Ltable.Rows[0][0].ToString());
             t.BusStopName = Ltable.Rows[0][1].ToString();
             t.BusStopCoorX = float.Parse(Ltable.Rows[0][2].ToString());
@@ -484,14 +640,26 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@BS_END", SqlDbType.NVarChar).Value = input.targetNode;
             command.Parameters.Add("@DISTANCE", SqlDbType.Float).Value = input.nLength;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             command = new SqlCommand("SP_DELETEPOINT", conn);
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.Add("@LINE_ID", SqlDbType.Int).Value = input.LineID;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             DA da = new DA();
             List<BUSLineDTO> Listline = new List<BUSLineDTO>();
 
@@ -508,13 +676,19 @@ namespace BusMapProject.BUS.DataAccess
                         command = new SqlCommand("SP_INSERTPOINT", conn);
                         command.CommandType = CommandType.StoredProcedure;
                         command.Parameters.Add("@LINE_ID", SqlDbType.NVarChar).Value = l.LineID;
-                        command.Parameters.Add("@POINT_COORDINATE_X", SqlDbType.NVarChar).Value = input.point.x[i];
+                        command.Parameters.Add("@POINT_COORDINATE_X", SqlDbType.Float).Value = input.point.x[i];
                         command.Parameters.Add("@POINT_COORDINATE_Y", SqlDbType.Float).Value = input.point.y[i];
                         command.Parameters.Add("@ORDER_POINT", SqlDbType.Float).Value = (i + 1);
                         i++;
                         conn.Open();
-                        command.ExecuteNonQuery();
-                        conn.Close();
+                        try
+                        {
+                            command.ExecuteNonQuery();
+                        }
+                        finally
+                        {
+                            conn.Close();
+                        }
                     }
                     break;
 

@@ -29,6 +29,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static System.Collections.ArrayList arrVirtualRoute_BSEnd_CoorY = new System.Collections.ArrayList();
 
         public static int iCount = 0;
+        public static readonly object objLock = new object();//khoa cac danh sach va iCount khi nhieu request dung cung luc
 
         /// <summary>
         /// CREATE VIRTUAL ROUTE METHODS. (CALCULATED FOR EVERY BUS STOP WITHIN CERTAIN RADIUS)
@@ -44,11 +45,14 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static void CreateWalkingRouteBL(string strDistance, string strTimeTravel)
         {
-            if (int.Parse(strTimeTravel) / 60 < 15)
+            lock (objLock)
             {
-                DataAccess.BusRouteDA.CreateWalkingRouteDA(arrVirtualRoute_BSBegin[iCount].ToString(), arrVirtualRoute_BSEnd[iCount].ToString(), strDistance);
+                if (int.Parse(strTimeTravel) / 60 < 15)
+                {
+                    DataAccess.BusRouteDA.CreateWalkingRouteDA(arrVirtualRoute_BSBegin[iCount].ToString(), arrVirtualRoute_BSEnd[iCount].ToString(), strDistance);
+                }
+                iCount = iCount + 1;
             }
-            iCount = iCount + 1;
         }
         public static void UpdateVirtualRouteBL(ref string strMessageLog2, DataRow dr1)
         {

@@ -33,12 +33,16 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [Ajax.AjaxMethod]
         public Array Xpoint()
         {
-            return ProcessingROUTEClass.lx.ToArray();
+            lock (ProcessingROUTEClass.objLock)
+                return ProcessingROUTEClass.lx.ToArray();
         }
 
         [Ajax.AjaxMethod]
         public Array Ypoint()
-        { return ProcessingROUTEClass.ly.ToArray(); }
+        {
+            lock (ProcessingROUTEClass.objLock)
+                return ProcessingROUTEClass.ly.ToArray();
+        }
 
         [Ajax.AjaxMethod]
         public String CheckLine(String bs1, String bs2)

@@ -75,16 +75,19 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [AjaxMethod]
         public string LoadLineContent(int id,int t)
         {
-            ProcessingROUTEClass.setlinecontent(id);
-            if(t==1)
-            return ProcessingROUTEClass.bst1.BusStopID;
-            if (t == 2)
-                return ProcessingROUTEClass.bst2.BusStopID;
-            if (t == 3)
-                return ProcessingROUTEClass.connectionpoint;
-            if (t == 4)
-                return ProcessingROUTEClass.lin.nLength.ToString();
-            return "";
+            lock (ProcessingROUTEClass.objLock)
+            {
+                ProcessingROUTEClass.setlinecontent(id);
+                if(t==1)
+                return ProcessingROUTEClass.bst1.BusStopID;
+                if (t == 2)
+                    return ProcessingROUTEClass.bst2.BusStopID;
+                if (t == 3)
+                    return ProcessingROUTEClass.connectionpoint;
+                if (t == 4)
+                    return ProcessingROUTEClass.lin.nLength.ToString();
+                return "";
+            }
         }
 
 

@@ -18,6 +18,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static string connectionpoint = "";
         public static List<string> lx = new List<string>();
         public static List<string> ly = new List<string>();
+        public static readonly object objLock = new object();//khoa cac bien static tren khi nhieu request dung cung luc
 
         public static BusRouteDTO getBrByID(int n)
         {
@@ -61,9 +62,9 @@ namespace BusMapProject.BUS.BusinessLogic
             foreach (BusRouteDTO dto in dtolist)
             {
                 result += "<tr class = enable>" + '\n';
-                result += "<td><a href=DefaultA.aspx?viewtype=stopdetailed><img src=/Images/1349443233_stock_macro-watch-variable.png width=20px title= Xem chi tiết border=0 /></a></td>" + '\n';
+                result += "<td><a href=DefaultA.aspx?viewtype=routeview&id=" + dto.nRouteID + "><img src=/Images/1349443233_stock_macro-watch-variable.png width=20px title= Xem chi tiết border=0 /></a></td>" + '\n';
                 result += "<td style=color:#333>" + dto.nRouteID + "</td>" + '\n';
-                result += "<td style=color:#333>" + dto.strName + "</td>" + '\n';
+                result += "<td style=color:#333>" + HttpUtility.HtmlEncode(dto.strName) + "</td>" + '\n';
                 result += "<td><a href= # title=Khóa><span style='color:green; font-weight:bold'>Mở </span><img src=/Images/1349458781_tick.png /></a></td>" + '\n';
                 result += " </tr>" + '\n';
             }
@@ -123,6 +124,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static void setlinecontent(int id)
         {
             BUSLineDTO l = new BUSLineDTO();
+            lin = l;//id khong co trong linelist: khong giu doan truoc
             foreach (BUSLineDTO t in linelist)
             {
                 if (id == t.LineID)
@@ -179,45 +181,51 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static void ResetLine()
         {
-            lx.Clear();
-            ly.Clear();
+            lock (objLock)
+            {
+                lx.Clear();
+                ly.Clear();
+            }
         } 
         public static string DrawLine(int id)
         {
-            lx.Clear();
-            ly.Clear();
-            BUSLineDTO l = new BUSLineDTO();
-            foreach (BUSLineDTO t in linelist)
+            lock (objLock)
             {
-                if (id == t.LineID)
+                lx.Clear();
+                ly.Clear();
+                BUSLineDTO l = new BUSLineDTO();
+                foreach (BUSLineDTO t in linelist)
                 {
-                    l = t;
-                    break;
+                    if (id == t.LineID)
+                    {
+                        l = t;
+                        break;
+                    }
                 }
-            }
-            DA da = new DA();
-            string a = da.LoadPointString(id);            
-            BusStopDTO bsl1 = new BusStopDTO();
-            BusStopDTO bsl2 = new BusStopDTO();
-            bsl1 = da.LoadBustopByID(l.sourceNode);
-            bsl2 = da.LoadBustopByID(l.targetNode);
-            string str =bsl1.BusStopCoorX + "," + bsl1.BusStopCoorY + a + ":" + bsl2.BusStopCoorX + "," + bsl2.BusStopCoorY;
-            string[] n = str.Split(':');     
+                DA da = new DA();
+                string a = da.LoadPointString(id);            
+                BusStopDTO bsl1 = new BusStopDTO();
+                BusStopDTO bsl2 = new BusStopDTO();
+                bsl1 = da.LoadBustopByID(l.sourceNode);
+                bsl2 = da.LoadBustopByID(l.targetNode);
+                string str =bsl1.BusStopCoorX + "," + bsl1.BusStopCoorY + a + ":" + bsl2.BusStopCoorX + "," + bsl2.BusStopCoorY;
+                string[] n = str.Split(':');     
   
-            List<string> m = new List<string>();
-            foreach (string ma in n)
-            {
-                m.Add(ma);
-            }
+                List<string> m = new List<string>();
+                foreach (string ma in n)
+                {
+                    m.Add(ma);
+                }
 
-            for (int i = 0; i < m.Count; i++)
-            {
-                string s = m[i];
-                string[] temp = s.Split(',');
-                lx.Add(temp[0]);
-                ly.Add(temp[1]);
+                for (int i = 0; i < m.Count; i++)
+                {
+                    string s = m[i];
+                    string[] temp = s.Split(',');
+                    lx.Add(temp[0]);
+                    ly.Add(temp[1]);
+                }
+                return str;
             }
-            return str;
         }
     }
 }
