@@ -20,29 +20,29 @@ namespace BusMapProject.BUS.GUI
             string strMessageLog2 = "";
             Ajax.Utility.RegisterTypeForAjax(typeof(WC_UpdateMapUI));
 
+            DataTable dt;
             lock (FindBusPathBL.objLock)
-            lock (UpdateMapBL.objLock)
             {
                 FindBusPathBL.LoadAllBusStopBL(ref strMessageLog);
-                if (strMessageLog == "")
+                dt = FindBusPathBL.loadBusStopListBL();
+            }
+            if (strMessageLog == "")
+            lock (UpdateMapBL.objLock)
+            {
+                
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin_CoorX.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin_CoorY.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd_CoorX.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd_CoorY.Clear();
+                BusMapProject.BUS.BusinessLogic.UpdateMapBL.iCount = 0;
+
+                foreach (DataRow dr1 in dt.Rows)
                 {
-                
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin_CoorX.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin_CoorY.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd_CoorX.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSEnd_CoorY.Clear();
-                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.iCount = 0;
-
-                    DataTable dt = FindBusPathBL.loadBusStopListBL();
-                
-                    foreach (DataRow dr1 in dt.Rows)
-                    {
-                        BusMapProject.BUS.BusinessLogic.UpdateMapBL.UpdateVirtualRouteBL(ref strMessageLog2, dr1);
-                    }
-
+                    BusMapProject.BUS.BusinessLogic.UpdateMapBL.UpdateVirtualRouteBL(ref strMessageLog2, dr1);
                 }
+
             }
             
         }

@@ -70,9 +70,6 @@ namespace BusMapProject.BUS.BusinessLogic
                     dtbResult = BusRouteDA.ViewPointInResultDA(ref strMessageLog, strResultID);
                     if (dtbResult != null)
                     {
-                        arrPointList_CoorX.Clear();
-                        arrPointList_CoorY.Clear();
-
                         foreach (DataRow drRow in dtbResult.Rows)
                         {
                             drPoint = drRow;
