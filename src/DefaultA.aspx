@@ -3,15 +3,15 @@
     // viewtype -> the admin control it shows
     static readonly System.Collections.Generic.Dictionary<string, string> views = new System.Collections.Generic.Dictionary<string, string> {
         { "stoplist", "~/BUS/GUI/AdminPackage/WC_BusStopViewListUI.ascx" },
-        { "stopdetailed", "~/BusMap_161208/BUSBINMap/AdminPackage/WC_BusStopViewDetailUI.ascx" },
-        { "stopsearch", "~/BusMap_161208/BUSBINMap/AdminPackage/WC_BusStopSearchUI.ascx" },
-        { "stopcreate", "~/BusMap_161208/BusMapProject_2012_05_26_17_47_08/BUSBINMap/AdminPackage/WC_BusStopCreateUI.ascx" },
-        { "connectioncreate", "~/BusMap_161208/BUSBINMap/WC_CreateBusStopConnectionUI.ascx" },
-        { "connectionedit", "~/BusMap_161208/BusMapProject_2012_05_26_17_47_08/BUSBINMap/AdminPackage/WC_BusStopConnectionEditUI.ascx" },
-        { "routecreate", "~/ProjectModule/TramManagement/BusInformationBLL/WC_CreateBusRouteUI.ascx" },
-        { "routeview", "~/BUS/GUI/WC_BusRouteViewDetailUI.ascx" },
-        { "routeedit", "~/BusMap_161208/BUSBINMap/AdminPackage/WC_BusRouteEditUI.ascx" },
-        { "updatemap", "~/BusMap_161208/BUSBINMap/UpdateMapUI.ascx" },
+        { "stopdetailed", "~/BUS/GUI/AdminPackage/WC_BusStopViewDetailUI.ascx" },
+        { "stopsearch", "~/BUS/GUI/AdminPackage/WC_BusStopSearchUI.ascx" },
+        { "stopcreate", "~/BUS/GUI/AdminPackage/WC_BusStopCreateUI.ascx" },
+        { "connectioncreate", "~/BUS/GUI/WC_CreateBusStopConnectionUI.ascx" },
+        { "connectionedit", "~/BUS/GUI/AdminPackage/WC_BusStopConnectionEditUI.ascx" },
+        { "routecreate", "~/BUS/GUI/AdminPackage/WC_BusRouteCreateUI.ascx" },
+        { "routeview", "~/BUS/GUI/AdminPackage/WC_BusRouteViewDetailUI.ascx" },
+        { "routeedit", "~/BUS/GUI/AdminPackage/WC_BusRouteEditUI.ascx" },
+        { "updatemap", "~/BUS/GUI/WC_UpdateMapUI.ascx" },
     };
 
     protected void Page_Load(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="UpdateMapUI.ascx.cs" Inherits="BusMapProject.BUS.GUI.WC_UpdateMapUI" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="WC_UpdateMapUI.ascx.cs" Inherits="BusMapProject.BUS.GUI.WC_UpdateMapUI" %>
 <%@ Import Namespace="BusMapProject.BUS.BusinessLogic" %>
 <h3>Cập nhật bản đồ</h3>
 <p>Các cặp trạm gần nhau chưa có đoạn nối: nhập khoảng cách và thời gian đi bộ (giây).</p>

@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="WC_CreateBusRouteUI.ascx.cs" Inherits="BusMapProject.BUS.GUI.AdminPackage.WC_BusRouteCreateUI" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="WC_BusRouteCreateUI.ascx.cs" Inherits="BusMapProject.BUS.GUI.AdminPackage.WC_BusRouteCreateUI" %>
 <h3>Thêm tuyến</h3>
 <p>Các trạm: <span id="rcAll"></span></p>
 Chọn trạm theo thứ tự: <select id="rcTurn"><option value="1">Lượt đi</option><option value="0">Lượt về</option></select>
