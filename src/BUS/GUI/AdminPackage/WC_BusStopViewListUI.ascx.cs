@@ -59,7 +59,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [Ajax.AjaxMethod]
         public void load(string n)
         {
-            ProcessingBUSSTOPClass.BSLAB(n); 
+            ProcessingBUSSTOPClass.LoadDetail(n); 
 
         }
         [Ajax.AjaxMethod]

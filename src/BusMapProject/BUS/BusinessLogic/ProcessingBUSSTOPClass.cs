@@ -148,7 +148,7 @@ namespace BusMapProject.BUS.BusinessLogic
                 return "fail";            
         }
 
-        public static void BSLAB(String id) 
+        public static void LoadDetail(String id) 
         {
             DA da = new DA();
             BusStopDTO bstop = new BusStopDTO();
