@@ -36,14 +36,13 @@ namespace Capstone
                 {
                     result.Add(l);
                     Core(fnode, l.targetNode, result, lnode, line, res);
-                    result.RemoveAt((result.Count - 1));
+                    result.RemoveAt(result.Count - 1);
                 }
             }
         }
 
         public void SetResult(List<BUSLineDTO> reLine, String fnode, List<ResultDTO> res)
         {
-            BusRouteDTO route = new BusRouteDTO();
             ResultDTO rd = new ResultDTO();
             foreach (BUSLineDTO l in reLine)
             {
@@ -97,7 +96,6 @@ namespace Capstone
         public ResultDTO releaseLeastChange(List<ResultDTO> res)
         {
             res[0].getnumber();
-            int min = res[0].change;
             ResultDTO reLe = res[0];
             for (int i = 1; i < res.Count; i++)
             {
@@ -119,7 +117,6 @@ namespace Capstone
             da.LoadBusRouteAll(result, lineList);
             List<BUSLineDTO> re = new List<BUSLineDTO>();
             List<ResultDTO> res = new List<ResultDTO>();
-            List<int> i = new List<int>();
             Core(node1, node1, re, node2, lineList.FindAll(l => l.nRoute.Count > 0), res);
             insertResultToDatabase(res);
         }

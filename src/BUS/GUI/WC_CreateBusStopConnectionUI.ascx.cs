@@ -29,7 +29,7 @@ namespace BusMapProject.BUS.GUI
         public string AddNewConnection(string bs1 ,string bs2,  string leng , string coord)
         {
 
-            if ( bs1.Equals(bs2)|| !(coord.Length != 0) || !(leng.Length != 0))
+            if ( bs1.Equals(bs2)|| coord.Length == 0 || leng.Length == 0)
             { return "Fail"; }
 
             double lengthInput;
@@ -37,7 +37,7 @@ namespace BusMapProject.BUS.GUI
             {
                lengthInput=double.Parse(leng);
             }
-            catch(FormatException ex)
+            catch(FormatException)
             {            
                 return "Fail";            
             }
@@ -73,7 +73,7 @@ namespace BusMapProject.BUS.GUI
 
             }
 
-            BUSLineDTO BUSLineIn = new BUSLineDTO(bs1,bs2,double.Parse(leng),cPointList);
+            BUSLineDTO BUSLineIn = new BUSLineDTO(bs1,bs2,lengthInput,cPointList);
             return ProcessingCENTERClass.addLine(BUSLineIn);
         }
         [AjaxMethod]

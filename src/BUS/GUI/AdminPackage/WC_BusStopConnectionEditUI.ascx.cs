@@ -24,7 +24,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         public string EditConnection(string id, string bs1, string bs2, string leng, string coord)
         {
 
-            if ( bs1.Equals(bs2)|| !(coord.Length != 0) || !(leng.Length != 0))
+            if ( bs1.Equals(bs2)|| coord.Length == 0 || leng.Length == 0)
             { return "Fail BS1 = BS2"; }
 
             double lengthInput;
@@ -32,7 +32,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             {
                 lengthInput = double.Parse(leng);
             }
-            catch (FormatException ex)
+            catch (FormatException)
             {
                 return "Fail2";
             }
@@ -68,7 +68,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
             }
 
-            BUSLineDTO BUSLineIn = new BUSLineDTO(bs1, bs2, double.Parse(leng), cPointList);
+            BUSLineDTO BUSLineIn = new BUSLineDTO(bs1, bs2, lengthInput, cPointList);
             BUSLineIn.LineID = int.Parse(id);
             return ProcessingCENTERClass.updateLine(BUSLineIn);
         }

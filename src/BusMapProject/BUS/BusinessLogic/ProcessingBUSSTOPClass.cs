@@ -27,7 +27,6 @@ namespace BusMapProject.BUS.BusinessLogic
         public static string LoadBSbyBRID(int ID)
         {
             //hiển thị tất cả trạm thuộc tuyến ID
-            DA da = new DA();
             List<BusStopDTO> lbstop = DA.loadBusStopByRouteID(ID);
             int count = 0;
             string strTable = "\n" + "<table width=450 border=1 align=center class=dstram>" + "\n";
@@ -151,7 +150,6 @@ namespace BusMapProject.BUS.BusinessLogic
         public static void LoadDetail(String id) 
         {
             DA da = new DA();
-            BusStopDTO bstop = new BusStopDTO();
             detail = da.LoadBustopByID(id);                                
         }
 

@@ -140,7 +140,6 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static string getlinecontent(int id, int type)
         {
-            BUSLineDTO l = new BUSLineDTO();
             foreach (BUSLineDTO t in linelist)
             {
                 if (id == t.LineID)
@@ -159,7 +158,6 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static string loadlinecontent(int id, int type)
         {
-            BUSLineDTO l = new BUSLineDTO();
             string line = getlinecontent(id, type);
             if (line.Equals("request point list"))
             { }

@@ -479,7 +479,6 @@ namespace BusMapProject.BUS.DataAccess
             }
             Listline.Clear();
             da.LoadLineAll(Listline);
-            BUSLineDTO linenew = new BUSLineDTO();
             foreach (BUSLineDTO l in Listline)
             {
                 if (l.sourceNode.Equals(input.sourceNode) && l.targetNode.Equals(input.targetNode))
@@ -589,7 +588,6 @@ namespace BusMapProject.BUS.DataAccess
             }
             string result = "";
             List<cSinglePoint> point = new List<cSinglePoint>();
-            cPoint temp = new cPoint();
             for (int i = 0; i < Ltable.Rows.Count; i++)
             {
                 cSinglePoint sPoint = new cSinglePoint();
@@ -664,7 +662,6 @@ namespace BusMapProject.BUS.DataAccess
             List<BUSLineDTO> Listline = new List<BUSLineDTO>();
 
             da.LoadLineAll(Listline);
-            BUSLineDTO linenew = new BUSLineDTO();
             foreach (BUSLineDTO l in Listline)
             {
                 if (l.sourceNode.Equals(input.sourceNode) && l.targetNode.Equals(input.targetNode))

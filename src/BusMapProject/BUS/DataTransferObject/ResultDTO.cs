@@ -120,7 +120,6 @@ namespace BusMapProject.BUS.DataTransferObject
             string returns="\n";
             int _route = 0;
             bool start = false;
-            bool star = false;
             _route = getroute(this.line[0], this.line);
             routeid.Add(_route);
             returns += " Len tuyen so " + _route + " di ";
