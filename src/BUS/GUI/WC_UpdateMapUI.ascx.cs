@@ -26,8 +26,7 @@ namespace BusMapProject.BUS.GUI
                 FindBusPathBL.LoadAllBusStopBL(ref strMessageLog);
                 dt = FindBusPathBL.loadBusStopListBL();
             }
-            if (strMessageLog == "")
-            lock (UpdateMapBL.objLock)
+            if (strMessageLog == "") lock (UpdateMapBL.objLock)
             {
                 
                 BusMapProject.BUS.BusinessLogic.UpdateMapBL.arrVirtualRoute_BSBegin.Clear();

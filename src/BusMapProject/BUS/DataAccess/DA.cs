@@ -37,7 +37,6 @@ namespace BusMapProject.BUS.DataAccess
                     using (StreamWriter soo = new StreamWriter(@"D:\soo.txt"))
                     {
                         soo.Write("yes");
-                        soo.Close();
                     }
                 }
                 catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
@@ -560,7 +559,6 @@ namespace BusMapProject.BUS.DataAccess
                     {
                         soos.Write(node.BusStopName);
                     }
-                    soos.Close();
                 }
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
